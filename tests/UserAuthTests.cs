@@ -24,8 +24,7 @@ public class UserAuthTests
                 var context = server.GetContext();
                 byte[] body = Encoding.UTF8.GetBytes(context.Request.Url.Query);
                 context.Response.StatusCode = context.Request.Url.AbsolutePath == "/missing" ? 404 : 200;
-                context.Response.OutputStream.Write(body);
-                context.Response.Close();
+                context.Response.Close(body, false);
             }
         });
 
