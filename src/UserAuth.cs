@@ -13,7 +13,7 @@ namespace UserAuth
         public static string Auth(int n)
         {
             string result = "";
-            HttpWebRequest httpWebRequest = WebRequest.CreateHttp(buffers[n].ToString());
+            string url = buffers[n].ToString();
             buffers.Remove(n);
             // Handles restart at 0 once every buffer is freed, so a freed number can be handed out
             // again.
@@ -21,6 +21,7 @@ namespace UserAuth
             {
                 nth = -1;
             }
+            HttpWebRequest httpWebRequest = WebRequest.CreateHttp(url);
             // Any failure leaves result empty.
             try
             {

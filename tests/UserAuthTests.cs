@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -39,5 +40,9 @@ public class UserAuthTests
         Assert.Equal(0, c);
         Append(c, url + "missing?c");
         Assert.Equal("", Auth(c));
+        int d = Init();
+        Append(d, "not a url");
+        Assert.Throws<UriFormatException>(() => Auth(d));
+        Assert.Equal(0, Init());
     }
 }
