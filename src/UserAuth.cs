@@ -25,7 +25,7 @@ namespace UserAuth
             // Any failure leaves result empty.
             try
             {
-                using (StreamReader streamReader = new StreamReader((httpWebRequest.GetResponse() as HttpWebResponse).GetResponseStream()))
+                using (StreamReader streamReader = new StreamReader(httpWebRequest.GetResponse().GetResponseStream()))
                 {
                     result = streamReader.ReadToEnd();
                 }
